@@ -1,10 +1,7 @@
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.BaseForm;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.ValidatingForm;
-using Telviro.Interfaces.Common.Base.Messages;
 
 using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
 using Telviro.Common.Base.CoreUtils;
-using Telviro.Common.Base.Messages;
 
 
 

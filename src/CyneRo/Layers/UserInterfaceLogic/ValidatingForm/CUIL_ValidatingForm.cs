@@ -1,14 +1,11 @@
-using System.Media;
 
 using Telviro.Common.Base.CoreUtils;
 using Telviro.Common.Components.Messages;
 using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
 using Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm;
-using Telviro.Common.Layers.UserInterfaceLogic.FormValidation;
 using Telviro.Common.Layers.UserInterfaceLogic.UserContextForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.BaseForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.DictionaryForm;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.FormValidation;
 using Telviro.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm;
 using Telviro.Interfaces.Common.CommonControls.Base;
 using Telviro.Common.CommonControls.Base;

@@ -5,6 +5,7 @@ using Telviro.Common.Layers.UserInterfaceLogic.UserContextForm;
 using Telviro.Common.Base.Collections;
 using Telviro.Interfaces.Common.Base.Utils;
 using Telviro.Common.Base.Utils;
+using Telviro.Common.Base.CoreUtils;
 
 namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableForm
 {

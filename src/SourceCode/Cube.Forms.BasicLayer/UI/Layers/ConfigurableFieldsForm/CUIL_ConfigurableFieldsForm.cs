@@ -1,15 +1,11 @@
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.UserContextForm;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.ConfigurableForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.BaseForm;
-using Telviro.Interfaces.Common.Components.Messages;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.FieldsForm;
 using Telviro.Common.Base.CoreUtils;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm;
 using Telviro.Common.Layers.UserInterfaceLogic.DependendControlsForm;
 using Telviro.Common.Layers.UserInterfaceLogic.ConfigurableForm;
 using Telviro.Common.Layers.UserInterfaceLogic.UserContextForm;
 using Telviro.Common.Components.Messages;
-using Telviro.Common.Components.Fields;
 using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
 
 namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm

@@ -1,8 +1,6 @@
 using System;
 
-using Telviro.Interfaces.Common.Components.Messages;
 using Telviro.Common.Base.Utils;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.ConfigurableForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.BaseForm;
 using Telviro.Common.Layers.UserInterfaceLogic.UserContextForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.DictionaryForm;

@@ -1,7 +1,5 @@
 using System.Xml;
 
-using Telviro.Interfaces.Common.Components.Messages;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.DependendControlsForm;
 using Telviro.Common.Base.Utils;
 using Telviro.Common.Base.CoreUtils;
 using Telviro.Common.Components.Messages;

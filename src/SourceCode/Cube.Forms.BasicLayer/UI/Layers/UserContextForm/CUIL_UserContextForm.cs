@@ -1,9 +1,7 @@
-using Telviro.Interfaces.Common.Components.Messages;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.UserContextForm;
 using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.BaseForm;
 using Telviro.Common.Base.CoreUtils;
 using Telviro.Interfaces.Common.Components.UserContext;
-using Telviro.Common.Components.UserContext;
 using Telviro.Common.Components.Messages;
 using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
 

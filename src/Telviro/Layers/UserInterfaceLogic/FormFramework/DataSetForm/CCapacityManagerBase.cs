@@ -1,5 +1,4 @@
 using Telviro.Common.Base.CoreUtils;
-using Telviro.Interfaces.Common.Layers.UserInterfaceLogic.DataSetForm;
 
 namespace Telviro.Common.Layers.UserInterfaceLogic.DataSetForm
 {

@@ -1,0 +1,11 @@
+using System.Xml;
+
+namespace Telviro.Common.Base.Utils
+{
+	/// <summary>
+	/// Konfiguracja XML formularza
+	/// </summary>
+	public class CXMLConfigEx : XmlDocument
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Telviro.Interfaces.Common.Components.UserContext
+{
+	/// <summary>
+	/// Kontekst operatora
+	/// </summary>
+	public interface IUserContext
+	{
+	}
+}
