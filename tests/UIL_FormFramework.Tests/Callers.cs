@@ -175,13 +175,14 @@ namespace UIL_FormFramework.Tests
 				throw m_oError;
 			}
 
-			// dane zależne od parametru formularza: kod -> opis z dopiskiem wartości parametru
+			// opisy zależne od parametru formularza REGION
 			DataTable dtDictionary = m_dictTables[i_oParams.p_sDictionaryId].Copy();
-			foreach (object oValue in ParamsOf(i_oParams).Values)
+			object oRegion;
+			if (ParamsOf(i_oParams).TryGetValue("REGION", out oRegion))
 			{
 				foreach (DataRow drRow in dtDictionary.Rows)
 				{
-					drRow[1] = drRow[1] + "/" + oValue;
+					drRow[1] = drRow[1] + "/" + oRegion;
 				}
 			}
 			return new CDictionaryData(i_oParams, dtDictionary);

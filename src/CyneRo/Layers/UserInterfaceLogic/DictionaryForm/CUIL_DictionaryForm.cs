@@ -285,7 +285,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
             {
                 bool bCompareResult = m_oDictionaryDefinitions.CompareDefinitions(oPossibleDictionaryDefinitions);
 
-                if (bCompareResult == false)
+                if (bCompareResult == true)
                     return;
             }
 
