@@ -1,6 +1,5 @@
 using System.Reflection;
 using System.Resources;
-using Telviro.Common.Base.CoreUtils;
 using Telviro.Interfaces.Common.Base.Utils;
 
 namespace Telviro.Common.Base.Utils
@@ -21,9 +20,7 @@ namespace Telviro.Common.Base.Utils
 		public void LogError(string i_sMessageId, params object[] i_oarrArgs)
 		{
 			string sText = m_oResourceManager.GetString(i_sMessageId);
-			CUfxAssert.IsNotNull(sText, "Brak tekstu komunikatu w zasobach");
-
-			m_oApplicationLogCore.LogError(m_sLayer, m_sModule, string.Format(sText ?? i_sMessageId, i_oarrArgs));
+			m_oApplicationLogCore.LogError(m_sLayer, m_sModule, string.Format(sText, i_oarrArgs));
 		}
 
 		private readonly ResourceManager m_oResourceManager;

@@ -13,7 +13,6 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.BaseForm
 	{
 		protected CUIL_BaseForm(ICommonFormParamsBase i_oCommonFormParams)
 		{
-			CUfxAssert.IsNotNull(i_oCommonFormParams);
 			m_oCommonFormParams = i_oCommonFormParams;
 		}
 
@@ -29,13 +28,11 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.BaseForm
 
 		protected void RegisterTask(CUIT_SimpleTask i_oTask)
 		{
-			CUfxAssert.IsNotNull(i_oTask);
 			m_lstTasks.Add(i_oTask);
 		}
 
 		protected void RegisterEvent(int i_nMessageId, DTaskHandler i_delEventHandler)
 		{
-			CUfxAssert.Assert(!m_dictEvents.ContainsKey(i_nMessageId), "Zdarzenie jest już zarejestrowane - MessageId({0})", i_nMessageId);
 			m_dictEvents[i_nMessageId] = i_delEventHandler;
 		}
 
@@ -44,8 +41,6 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.BaseForm
 		/// </summary>
 		public CMessage HandleMessage(CUIF_ActionParams i_oActionParams, CUIF_InterfaceCore io_oInterface)
 		{
-			CUfxAssert.IsNotNull(i_oActionParams);
-
 			int nMessageId = i_oActionParams.p_nMessageId;
 			foreach (CUIT_SimpleTask oTask in m_lstTasks)
 			{

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Telviro.Common.Base.CoreUtils;
 using Telviro.Common.Components.Messages;
 
 namespace Telviro.Common.Layers.UserInterfaceLogic.BaseForm
@@ -11,9 +10,6 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.BaseForm
 	{
 		public CUIT_SimpleTask(string i_sTaskId, DTaskHandler i_delTaskHandler)
 		{
-			CUfxAssert.StringNotEmpty(i_sTaskId);
-			CUfxAssert.IsNotNull(i_delTaskHandler);
-
 			m_sTaskId = i_sTaskId;
 			m_delTaskHandler = i_delTaskHandler;
 		}
