@@ -110,6 +110,8 @@ internal class CDictionaryDescriptionCache
 
 		if(m_oDefinition.p_bShowDescription)
 			m_htDescriptionCache = new Hashtable(50);
+		else
+			m_htDescriptionCache = null;
 	}
 
 	private void

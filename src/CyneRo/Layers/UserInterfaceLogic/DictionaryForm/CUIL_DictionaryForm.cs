@@ -26,10 +26,11 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 
             public static void CheckRange()
             {
-                bool bError = false;
-                CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-                bError = false;
-                CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+                bool bError = def_nMaxMessageId >= CUIL_ConfigurableFieldsForm.CMessages.def_nMinMessageId;
+                CUfxAssert.Assert(!bError, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+                bError = !(def_nMinMessageId <= nLoadDictionaryDescription && nLoadDictionaryDescription <= def_nMaxMessageId
+                    && def_nMinMessageId <= nReloadDictionary && nReloadDictionary <= def_nMaxMessageId);
+                CUfxAssert.Assert(!bError, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
             }
         }
 

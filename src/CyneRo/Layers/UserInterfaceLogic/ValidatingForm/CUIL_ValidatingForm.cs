@@ -24,10 +24,10 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ValidatingForm
 
             public static void CheckRange()
             {
-                bool bError = false;
-                CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-                bError = false;
-                CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+                bool bError = def_nMaxMessageId >= CUIL_DictionaryForm.CMessages.def_nMinMessageId;
+                CUfxAssert.Assert(!bError, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+                bError = !(def_nMinMessageId <= nValidateForm && nValidateForm <= def_nMaxMessageId);
+                CUfxAssert.Assert(!bError, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
             }
         }
 

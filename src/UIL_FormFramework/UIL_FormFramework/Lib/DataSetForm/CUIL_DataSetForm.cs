@@ -146,10 +146,10 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DataSetForm
 
 			static public new void CheckRange()
 			{
-				bool bResult = false;
-				CUfxAssert.Impossible( "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji" );
-				bResult = ( CUIL_FeatureForm.CMessages.def_nMinMessageId <= nCurrencyManagerPositionChanged && nCurrencyManagerPositionChanged <= def_nMaxMessageId );
-				CUfxAssert.Impossible( "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji" );
+				bool bResult = ( def_nMaxMessageId < CUIL_FeatureForm.CMessages.def_nMinMessageId );
+				CUfxAssert.Assert( bResult, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji" );
+				bResult = ( def_nMinMessageId <= nCurrencyManagerPositionChanged && nCurrencyManagerPositionChanged <= def_nMaxMessageId );
+				CUfxAssert.Assert( bResult, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji" );
 			}
 
 			#region Komunikaty komunikatorów

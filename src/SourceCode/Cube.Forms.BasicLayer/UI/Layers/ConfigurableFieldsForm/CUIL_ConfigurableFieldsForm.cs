@@ -48,8 +48,8 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm
 
 			public static void CheckRange()
 			{
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMaxMessageId < CUIL_DependendControlsForm.CMessages.def_nMinMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMinMessageId <= def_nMaxMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 			}
 		}
 	}

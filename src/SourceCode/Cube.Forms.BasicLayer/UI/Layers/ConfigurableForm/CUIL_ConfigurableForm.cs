@@ -45,8 +45,8 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableForm
 
 			public static void CheckRange()
 			{
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMaxMessageId < CUIL_UserContextForm.CMessages.def_nMinMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMinMessageId <= def_nMaxMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 			}
 		}
 	}

@@ -61,8 +61,8 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DependendControlsForm
 
 			public static void CheckRange()
 			{
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMaxMessageId < CUIL_ConfigurableForm.CMessages.def_nMinMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMinMessageId <= nDependencyCleanup && nDependencyCleanup <= def_nMaxMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 			}
 		}
 		#endregion

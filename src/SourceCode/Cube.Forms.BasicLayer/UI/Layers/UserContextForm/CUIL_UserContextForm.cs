@@ -92,8 +92,8 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.UserContextForm
 
 			public static void CheckRange()
 			{
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMaxMessageId < CUIL_BaseForm.CMessages.def_nMinMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMinMessageId <= def_nMaxMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 			}
 		}
 	}

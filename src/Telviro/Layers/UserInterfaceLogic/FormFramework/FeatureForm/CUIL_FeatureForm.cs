@@ -232,9 +232,9 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.FeatureForm
 
 			public static void CheckRange()
 			{
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMaxMessageId < CUIL_ValidatingForm.CMessages.def_nMinMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 
-				CUfxAssert.Impossible("Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
+				CUfxAssert.Assert(def_nMinMessageId <= nScanCodeDetected && nScanCodeDetected <= def_nMaxMessageId, "Jeśli jest błąd numeracji - ta linia powinna być jako Warning kompilacji");
 			}
 		}
 
