@@ -10,7 +10,7 @@ using Telviro.Common.Base.CoreUtils;
 namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableForm
 {
 	/// <summary>
-	/// Bazowa klasa Ÿród³a konfiguracji formatki
+	/// Bazowa klasa źródła konfiguracji formatki
 	/// </summary>
 	public abstract class CUIS_ConfigurationSourceBase : CUIS_Base
 	{

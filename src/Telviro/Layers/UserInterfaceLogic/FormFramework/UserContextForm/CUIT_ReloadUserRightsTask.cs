@@ -3,7 +3,7 @@ using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
 namespace Telviro.Common.Layers.UserInterfaceLogic.UserContextForm
 {
 	/// <summary>
-	/// Zadanie prze³adowania praw dostêpu
+	/// Zadanie przeładowania praw dostępu
 	/// </summary>
 	internal class CUIT_ReloadUserRightsTask : CUIT_SimpleTask
 	{
