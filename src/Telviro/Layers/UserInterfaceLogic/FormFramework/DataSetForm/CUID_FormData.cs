@@ -98,15 +98,15 @@ public abstract class CUID_FormData: CUID_FormDataCore
 
 		for(int i_row = 0; i_row < dataOriginal.Rows.Count; i_row++)
 		{
-			DataRowState colState = dataOriginal.Rows[i_row].RowState;
+			DataRowState rowState = dataOriginal.Rows[i_row].RowState;
 
-			if(colState == DataRowState.Deleted)
+			if(rowState == DataRowState.Deleted)
 			{
 				dataReBuilded.ImportRow(dataOriginal.Rows[i_row]);
 			}
 			else
 			{
-				if(colState != DataRowState.Detached)
+				if(rowState != DataRowState.Detached)
 				{
 					DataRow drNew = dataReBuilded.NewRow();
 					InsertDataRow(drNew, dataOriginal.Rows[i_row]);

@@ -61,14 +61,14 @@ public abstract class CUID_FormDataCore: CDisposableCore, IControlDataSource
 	{
 		CUfxAssert.IsNotNull(m_dsMainDataSet);
 
-		DataSet dataReloaded = ReloadData(io_oInterface, i_sReloadTaskId, i_oReloadTaskParam, m_dsMainDataSet, out var taskHandled, out var dataReloadedFlag);
+		DataSet dataSetReloaded = ReloadData(io_oInterface, i_sReloadTaskId, i_oReloadTaskParam, m_dsMainDataSet, out var taskHandled, out var dataReloadedFlag);
 		CUfxAssert.Assert(taskHandled, "Zadanie przeładowania danych nie zostało zrealizowane - ReloadTaskIs({0})", i_sReloadTaskId);
-		CUfxAssert.IsNotNull(dataReloaded);
+		CUfxAssert.IsNotNull(dataSetReloaded);
 
-		if(dataReloaded != null && !object.ReferenceEquals(m_dsMainDataSet, dataReloaded))
+		if(dataSetReloaded != null && !object.ReferenceEquals(m_dsMainDataSet, dataSetReloaded))
 		{
 			ClearMainDataSet();
-			m_dsMainDataSet = dataReloaded;
+			m_dsMainDataSet = dataSetReloaded;
 		}
 
 		return dataReloadedFlag;

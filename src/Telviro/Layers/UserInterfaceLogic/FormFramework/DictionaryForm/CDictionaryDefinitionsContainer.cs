@@ -67,13 +67,13 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 		{
 			CUfxAssert.IsNotNull( i_oDefinition );
 
-			IDictionaryDefinition oExistingtDefinition = FindDefinition( i_oDefinition );
-			if( oExistingtDefinition == null )
+			IDictionaryDefinition oExistingDefinition = FindDefinition( i_oDefinition );
+			if( oExistingDefinition == null )
 			{
 				return false;
 			}
 
-			return oExistingtDefinition.Compare( i_oDefinition );
+			return oExistingDefinition.Compare( i_oDefinition );
 		}
 
 		IDictionaryDefinition FindDefinition( IDictionaryDefinition i_oDefinition )

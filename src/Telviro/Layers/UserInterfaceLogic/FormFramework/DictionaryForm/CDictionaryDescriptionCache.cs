@@ -123,14 +123,14 @@ internal class CDictionaryDescriptionCache
 			return;
 
 		object oKey		= i_oRow[0];
-		string dictValue	= i_oRow[1].ToString();
+		string sDescription	= i_oRow[1].ToString();
 		string sKey = CreateKey(oKey, i_sDictParamsKeyPart);
 
 		// Odpowiednik już jest, i zostanie zamieniony (modyfikacja).
 		if(m_htDescriptionCache.ContainsKey(sKey))
-			m_htDescriptionCache[sKey] = dictValue;
+			m_htDescriptionCache[sKey] = sDescription;
 		else	// Odpowiednik nie istnieje i dodaje odpowiednik do drzewa (dodanie).
-			m_htDescriptionCache.Add(sKey, dictValue);
+			m_htDescriptionCache.Add(sKey, sDescription);
 	}
 
 	private static string

@@ -68,11 +68,11 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 			}
 
 			System.Text.StringBuilder oSB = new System.Text.StringBuilder( 500 );
-			foreach ( Object oObs in m_htParams.Values )
+			foreach ( Object oValue in m_htParams.Values )
 			{
-				if ( oObs != null )
+				if ( oValue != null )
 				{
-					oSB.Append( oObs.ToString() ); 
+					oSB.Append( oValue.ToString() ); 
 				}
 				oSB.Append( "_" );
 			}

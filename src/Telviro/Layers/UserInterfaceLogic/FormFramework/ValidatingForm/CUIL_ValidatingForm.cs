@@ -91,25 +91,25 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ValidatingForm
 
             IUIF_ValidatingForm oIntrf = InterfaceCast_ValidatingForm(i_oInterface);
 
-            bool start = true;
+            bool bContinue = true;
 
             CMessage oMessage = BeforeValidation(i_oActionParams, i_oInterface);
             if (oMessage != null)
-                start = false;
+                bContinue = false;
 
-            if (start == true)
+            if (bContinue == true)
             {
                 oMessage = oIntrf.ValidateControls(i_oActionParams.p_nMessageId);
                 if (oMessage != null)
-                    start = false;
+                    bContinue = false;
 
-                if (start == true)
+                if (bContinue == true)
                 {
                     oMessage = ValidateForm(i_oActionParams, i_oInterface);
                     if (oMessage != null)
-                        start = false;
+                        bContinue = false;
 
-                    if (start == true)
+                    if (bContinue == true)
                         oMessage = AfterValidation(i_oActionParams, i_oInterface);
                 }
             }
