@@ -32,8 +32,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_bValue = false;
 
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 
 		if(!(oValue is bool))
@@ -50,8 +49,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_nValue = int.MinValue;
 
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 		
 		if(!(oValue is int || oValue is short))
@@ -67,8 +65,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_nValue = short.MinValue;
 
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 		
 		if(!(oValue is short ))
@@ -84,8 +81,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_sValue = null;
 		
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 		
 		if(!(oValue is string ))
@@ -101,8 +97,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_tmValue = DateTime.MinValue;
 
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 		
 		if(!(oValue is DateTime ))
@@ -118,8 +113,7 @@ public class CFieldConfiguration: IFieldConfiguration
 		o_oValue = null;
 
 		object oValue;
-		bool bParamSet = m_oContainer.GetParam(i_sId, out oValue);
-		if(!bParamSet)
+		if(!m_oContainer.GetParam(i_sId, out oValue))
 			return false;
 		
 		o_oValue = oValue;

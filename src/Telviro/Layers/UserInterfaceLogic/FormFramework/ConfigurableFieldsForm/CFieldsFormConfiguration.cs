@@ -43,15 +43,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm
 		/// <returns></returns>
 		public IFieldConfiguration GetConfig(string i_sElementId, string i_sElementGroupId)
 		{
-			CFieldConfiguration oConfig = GetFieldConfigPrv(i_sElementId, i_sElementGroupId, true);
-			if (oConfig == null)
-			{
-				return null;
-			}
-			else
-			{
-				return oConfig;
-			}
+			return GetFieldConfigPrv(i_sElementId, i_sElementGroupId, true);
 		}
 
 		private CFieldConfiguration GetFieldConfigPrv(string i_sElementId, string i_sElementGroupId, bool i_bSearchInDefault)

@@ -49,8 +49,7 @@ public abstract class CUID_FormData: CUID_FormDataCore
 		CUfxAssert.IsNotNull(i_dsMainDataSet);
 		CUfxAssert.StringNotEmpty(i_sTableName);
 
-		DataView viewCreated = new DataView(i_dsMainDataSet.Tables[i_sTableName]);
-		return viewCreated;
+		return new DataView(i_dsMainDataSet.Tables[i_sTableName]);
 	}
 
 

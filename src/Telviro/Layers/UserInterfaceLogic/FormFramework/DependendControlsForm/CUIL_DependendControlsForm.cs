@@ -20,8 +20,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DependendControlsForm
 				CUIS_ConfigurationSourceBase i_oConfigurationSource):
 			base(i_oCommonFormParams, i_oUserContextSource, i_oConfigurationSource)
 		{
-			DTaskHandler delTaskHandler = new DTaskHandler(DependencyCleanup);
-			m_oDependencyCleanupTask = new CUIL_DependencyCleanupTask(delTaskHandler);
+			m_oDependencyCleanupTask = new CUIL_DependencyCleanupTask(new DTaskHandler(DependencyCleanup));
 			m_oDependencyCleanupTask.RegisterDependencyCleanupMessageId(CMessages.nDependencyCleanup);
 			RegisterTask(m_oDependencyCleanupTask);
 		}

@@ -64,8 +64,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 				return false;
 			}
 
-			bool bCompare = Compare_FormParams(i_oDefinition);
-			if (bCompare == false)
+			if (!Compare_FormParams(i_oDefinition))
 			{
 				return false;
 			}

@@ -86,8 +86,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 				return null;
 			}
 
-			IDictionaryDefinition oSingleDefinition = ( IDictionaryDefinition ) m_alDictionaryDefinitions[nIndex];
-			return oSingleDefinition;
+			return ( IDictionaryDefinition ) m_alDictionaryDefinitions[nIndex];
 		}
 
 		readonly ArrayList m_alDictionaryDefinitions = new ArrayList( 5 );

@@ -139,15 +139,14 @@ internal class CDictionaryDescriptionCache
 		string sKey = i_oKey.ToString();
 
 		if(CStringExt.IsNullOrEmpty(i_sDictParamsKeyPart))
-			return (sKey);
+			return sKey;
 
 		StringBuilder builder = new StringBuilder(300);
 		builder.Append(sKey);
 		builder.Append("_");
 		builder.Append(i_sDictParamsKeyPart);
-		sKey = builder.ToString();
 
-		return (sKey);
+		return builder.ToString();
 	}
 
 

@@ -71,8 +71,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
             m_bReloadDictionaryDefinitions = i_bReloadDictionaryDefinitions;
             m_bUseDictionaryDescriptionCache = i_bUseDictionaryDescriptionCache;
 
-            DTaskHandler delReloadDictionary = ReloadDictionary;
-            m_oReloadDictionaryTask = new CUIL_ReloadDictionaryTask(delReloadDictionary);
+            m_oReloadDictionaryTask = new CUIL_ReloadDictionaryTask(ReloadDictionary);
 
             m_oReloadDictionaryTask.RegisterReloadDictionaryMessageId(CMessages.nReloadDictionary);
 
@@ -94,9 +93,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
         {
             CUfxAssert.IsNotNull(i_oDefinition);
 
-            CDictionaryParams oParams;
-
-            oParams = new CDictionaryParams(i_oDefinition, i_oDefinition.p_sQuery);
+            CDictionaryParams oParams = new CDictionaryParams(i_oDefinition, i_oDefinition.p_sQuery);
 
             string[] sarrFormParams = i_oDefinition.p_sarrFormParams;
             CUfxAssert.IsNotNull(sarrFormParams);
@@ -159,9 +156,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
         protected CDictionaryParams CreateDictionaryParams(object i_oSender, CUIF_InterfaceCore i_oInterface, string i_sDictId, string i_sQuery, bool i_bShowDescription, int i_nDisplayColumn)
         {
             IDictionaryDefinition oDef = m_oDictionarySource.MakeDictionaryDefinition(i_sDictId, i_sQuery, i_bShowDescription, i_nDisplayColumn);
-            CDictionaryParams oParams = LoadDictionary_GetDictionaryParams(i_oSender, i_oInterface, oDef, false);
-
-            return oParams;
+            return LoadDictionary_GetDictionaryParams(i_oSender, i_oInterface, oDef, false);
         }
 
         protected object p_oDictionaryParamsSender
@@ -284,9 +279,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
             // porównanie istniejących definicji z nowymi
             if (m_oDictionaryDefinitions != null)
             {
-                bool bCompareResult = m_oDictionaryDefinitions.CompareDefinitions(oPossibleDictionaryDefinitions);
-
-                if (bCompareResult == true)
+                if (m_oDictionaryDefinitions.CompareDefinitions(oPossibleDictionaryDefinitions))
                     return;
             }
 
@@ -340,10 +333,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
 
         private CDictionaryParams LoadDictionary_GetDictionaryParams_Real(CUIF_ActionParams i_oActionParams, CUIF_InterfaceCore i_oInterface, IDictionaryDefinition i_oDefinition)
         {
-            object oSender = i_oActionParams.p_oSender;
-            CDictionaryParams oParams = LoadDictionary_GetDictionaryParams(oSender, i_oInterface, i_oDefinition, true);
-
-            return oParams;
+            return LoadDictionary_GetDictionaryParams(i_oActionParams.p_oSender, i_oInterface, i_oDefinition, true);
         }
 
         private void GetGeneralDictionaryParams(CUIF_InterfaceCore i_oInterface, string i_sDictionaryId, string[] i_sarrParamsIds, CDictionaryParams io_oDictionaryParams)

@@ -3,6 +3,7 @@ using Telviro.Common.Base.CoreUtils;
 using Telviro.Common.Base.Utils;
 using Telviro.Common.Components.Messages;
 using Telviro.Common.Layers.UserInterfaceLogic.BaseForm;
+using Telviro.Common.Layers.UserInterfaceLogic.ConfigurableFieldsForm;
 using Telviro.Common.Layers.UserInterfaceLogic.ConfigurableForm;
 using Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm;
 using Telviro.Common.Layers.UserInterfaceLogic.UserContextForm;
@@ -21,7 +22,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.FeatureForm
 			( ICommonFormParamsBase i_oCommonFormParams
 			, CUIS_UserContextSourceBase i_oUserContextSource
 			, CUIS_ConfigurationSourceBase i_oConfigurationSource
-			, Layers.UserInterfaceLogic.ConfigurableFieldsForm.CUIS_FieldsConfigurationSourceBase i_oFieldsConfigurationSource
+			, CUIS_FieldsConfigurationSourceBase i_oFieldsConfigurationSource
 			, bool i_bReloadDictionaryDefinitions
 			, bool i_bUseDictionaryDescriptionCache
 			, CUIS_DictionarySourceBase i_oDictionarySource
@@ -204,8 +205,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.FeatureForm
 				return;
 			}
 
-			bool bBindToParent = oChild.p_bBindWindowStateWithParent;
-			if (bBindToParent == false)
+			if (!oChild.p_bBindWindowStateWithParent)
 			{
 				return;
 			}

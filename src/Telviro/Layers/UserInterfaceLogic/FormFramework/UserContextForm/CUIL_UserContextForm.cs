@@ -19,8 +19,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.UserContextForm
 		{
 			m_oUserContextSource = i_oUserContextSource;
 
-			DTaskHandler delTaskHandler = new DTaskHandler(ReloadUserRights);
-			m_oReloadUserRightsTask = new CUIT_ReloadUserRightsTask(delTaskHandler);
+			m_oReloadUserRightsTask = new CUIT_ReloadUserRightsTask(new DTaskHandler(ReloadUserRights));
 			RegisterTask(m_oReloadUserRightsTask);
 		}
 

@@ -44,8 +44,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ValidatingForm
             )
             : base(i_oCommonFormParams, i_oUserContextSource, i_oConfigurationSource, i_oFieldsConfigurationSource, i_bReloadDictionaryDefinitions, i_bUseDictionaryDescriptionCache, i_oDictionarySource)
         {
-            DTaskHandler delValidation = Validation;
-            m_oValidateTask = new CUIT_ValidateTask(delValidation);
+            m_oValidateTask = new CUIT_ValidateTask(Validation);
 
             m_oValidateTask.RegisterValidateMessageId(CMessages.nValidateForm);
             RegisterTask(m_oValidateTask);
