@@ -154,7 +154,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DataSetForm
 
 			#region Komunikaty komunikatorów
 
-			public const int nCurrencyManagerPositionChanged = -800;
+			public const int nCurrencyManagerPositionChanged = def_nMaxMessageId;
 
 			#endregion
 		}

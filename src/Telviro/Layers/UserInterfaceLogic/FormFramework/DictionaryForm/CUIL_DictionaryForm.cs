@@ -21,7 +21,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.DictionaryForm
             protected new const int def_nMaxMessageId = -500;
             protected new const int def_nMinMessageId = -599;
 
-            public const int nReloadDictionary = -500;
+            public const int nReloadDictionary = def_nMaxMessageId;
             public const int nLoadDictionaryDescription = -501;
 
             public static void CheckRange()

@@ -20,7 +20,7 @@ namespace Telviro.Common.Layers.UserInterfaceLogic.ValidatingForm
             protected new const int def_nMaxMessageId = -600;
             protected new const int def_nMinMessageId = -699;
 
-            public const int nValidateForm = -600;
+            public const int nValidateForm = def_nMaxMessageId;
 
             public static void CheckRange()
             {
